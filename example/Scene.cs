@@ -56,16 +56,16 @@ public class Scene {
 		spawner.wallPosition = new Vector3(0, 0, 2.25f);
 		spawner.moatPosition = new Vector3(-2, 0, 2.25f);
 		spawner.spikePosition = new Vector3(-4, 0, 2.25f);
-		spawner.templeObj = Make("Temple", null, new Vector3(7, 5, 6));
+		spawner.templeObj = Make("TempleBuilding", null, new Vector3(7, 5, 6));
 		var ball = Make("CannonBall", null, Vector3.zero, true);
 		ball.AddComponent<CannonBall>();
 		Box(ball, new Vector3(0.3f, 0.3f, 0.3f), Vector3.zero, true);
-		Make("Cannon", null, new Vector3(5, 4.5f, 2.25f)).AddComponent<Archer>().Arrow = ball;
+		Make("Turret", null, new Vector3(5, 4.5f, 2.25f)).AddComponent<Archer>().Arrow = ball;
 
 		// The interface: a button per handler of EnemySpawner, named after it, wired to it.
 		spawner.levelLabel = Make("LevelLabel", null, Vector3.zero).AddComponent<UILabel>();
 		hud = Panel("HUD", true);
-		shop = Panel("Shop", false);
+		shop = Panel("ShopPanel", false);
 		lose = Panel("Lose", false);
 		spawner.hp = Panel("HP", false);
 		spawner.pickup = shop.gameObject;

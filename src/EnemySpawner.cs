@@ -175,6 +175,7 @@ public class EnemySpawner : MonoBehaviour {
 	}
 	
 	public void Level(int level){
+		LEVEL = level;
 		AdmobAd.Instance().ShowInterstitialAd();
 		notSet = true;
 		if(CANNONACTIVE){

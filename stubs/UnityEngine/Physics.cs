@@ -79,7 +79,8 @@ namespace UnityEngine {
 			return true;
 		}
 
-		/// <summary>Moves every body axis by axis, stopping it flush against solid boxes that have no body.</summary>
+		/// <summary>Moves every body axis by axis, stopping it flush against solid boxes that have no body;
+		/// a body put inside one (a drag does that) is lifted onto its top.</summary>
 		internal static void Step(float dt) {
 			var colliders = Colliders();
 			var touchingNow = new HashSet<(Collider, Collider)>();
@@ -87,25 +88,29 @@ namespace UnityEngine {
 			foreach (var body in Engine.Live().Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null).ToList()) {
 				if (body.useGravity) body.velocity += Vector3.down * (Gravity * dt);
 				var box = body.collider;
+				void Stop(int axis, float by, Collider solid) {
+					var p = body.transform.position;
+					p[axis] += by;
+					body.transform.position = p;
+					var v = body.velocity;
+					v[axis] = 0;
+					body.velocity = v;
+					touchingNow.Add((box, solid));
+					if (!touching.Contains((box, solid))) {
+						Engine.Send(body.gameObject, "OnCollisionEnter", new Collision { collider = solid });
+						Engine.Send(solid.gameObject, "OnCollisionEnter", new Collision { collider = box });
+					}
+				}
+				IEnumerable<Collider> Solids() { return colliders.Where(c => !c.isTrigger && c.rigidbody == null && Overlap(box, c)).ToList(); }
+				bool solidBox = box != null && !box.isTrigger;
+				if (solidBox) foreach (var solid in Solids()) Stop(1, solid.max.y - box.min.y, solid);
 				for (int axis = 0; axis < 3; axis++) {
 					float v = body.velocity[axis];
 					if (v == 0) continue;
 					var p = body.transform.position;
 					p[axis] += v * dt;
 					body.transform.position = p;
-					if (box == null || box.isTrigger) continue;
-					foreach (var solid in colliders.Where(c => !c.isTrigger && c.rigidbody == null && Overlap(box, c))) {
-						p[axis] += v > 0 ? solid.min[axis] - box.max[axis] : solid.max[axis] - box.min[axis];
-						body.transform.position = p;
-						var vel = body.velocity;
-						vel[axis] = 0;
-						body.velocity = vel;
-						touchingNow.Add((box, solid));
-						if (!touching.Contains((box, solid))) {
-							Engine.Send(body.gameObject, "OnCollisionEnter", new Collision { collider = solid });
-							Engine.Send(solid.gameObject, "OnCollisionEnter", new Collision { collider = box });
-						}
-					}
+					if (solidBox) foreach (var solid in Solids()) Stop(axis, v > 0 ? solid.min[axis] - box.max[axis] : solid.max[axis] - box.min[axis], solid);
 				}
 				if (box == null) continue;
 				foreach (var trigger in colliders.Where(c => c.isTrigger && c != box && Overlap(box, c))) {
