@@ -16,6 +16,7 @@ public class Scene {
 	readonly GameObject tutorial;
 	readonly UISlider health;
 	readonly UILabel money, killed;
+	readonly InvEquipment equipment;
 
 	/// <summary>Builds the scene and runs its first frame; on a phone the input is touches.</summary>
 	public Scene(bool phone) {
@@ -93,6 +94,31 @@ public class Scene {
 		level1.AddComponent<UIButton>();
 		level1.AddComponent<LevelButtonControl>();
 
+		// A corner of NGUI's inventory examples, off the field: a database, a figure that equips
+		// items at its attachment points, a button that equips one at random, and two item slots.
+		var weapon = InvBaseItem.Slot.Weapon;
+		var items = Make("ItemDatabase", null, Vector3.zero).AddComponent<InvDatabase>().items;
+		items.AddRange(new[] { Item("Sword", weapon, true), Item("Axe", weapon, true), Item("Helmet", InvBaseItem.Slot.Head, true), Item("Staff", weapon, false) });
+		var figure = Make("Figure", null, new Vector3(-30, 0, 0));
+		equipment = figure.AddComponent<InvEquipment>();
+		figure.AddComponent<EquipItems>().itemIDs = new[] { 0, 2, 99 };
+		foreach (var slot in new[] { weapon, InvBaseItem.Slot.Head }) {
+			var point = Make(slot + "Point", null, figure.transform.position + new Vector3(0, 1, 0)).AddComponent<InvAttachmentPoint>();
+			point.slot = slot;
+			point.transform.parent = figure.transform;
+		}
+		Make("EquipRandomItem", null, Vector3.zero).AddComponent<EquipRandomItem>().equipment = equipment;
+		var storage = Make("Storage", null, Vector3.zero).AddComponent<UIItemStorage>();
+		storage.items.Add(new InvGameItem(1, items[1]));
+		var equipmentSlot = Make("EquipmentSlot", null, Vector3.zero).AddComponent<UIEquipmentSlot>();
+		equipmentSlot.equipment = equipment;
+		equipmentSlot.slot = weapon;
+		equipmentSlot.label = equipmentSlot.gameObject.AddComponent<UILabel>();
+		var storageSlot = Make("StorageSlot", null, Vector3.zero).AddComponent<UIStorageSlot>();
+		storageSlot.storage = storage;
+		storageSlot.label = storageSlot.gameObject.AddComponent<UILabel>();
+		UIItemSlot.held = null;
+
 		Frames(1);
 	}
 
@@ -129,6 +155,11 @@ public class Scene {
 		animation.AddClip("attack", 0.5f);
 		animation.AddClip("death", 1);
 		return o;
+	}
+
+	/// <summary>A base item of levels 1 to 10; its attachment, where it has one, is a blank placeholder.</summary>
+	static InvBaseItem Item(string name, InvBaseItem.Slot slot, bool attachment) {
+		return new InvBaseItem { name = name, slot = slot, maxItemLevel = 10, attachment = attachment ? Make(name + "Model", null, Vector3.zero, true) : null };
 	}
 
 	static TweenPosition Panel(string name, bool shown) {
@@ -198,6 +229,13 @@ public class Scene {
 			var p = Camera.main.WorldToScreenPoint(enemy.transform.position);
 			s.AppendLine("enemy " + Math.Round(p.x) + " " + Math.Round(p.y));
 		}
+		foreach (var item in Enum.GetValues<InvBaseItem.Slot>().Select(equipment.GetItem).Where(i => i != null))
+			s.AppendLine("equipped " + item.baseItem.slot + " " + item.name + " " + item.quality + " " + item.itemLevel);
+		foreach (var point in UnityEngine.Object.FindObjectsOfType<InvAttachmentPoint>())
+			s.AppendLine("point " + point.slot + " " + string.Join(" ", UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == point.transform).Select(t => t.gameObject.name)));
+		foreach (var slot in UnityEngine.Object.FindObjectsOfType<UIItemSlot>())
+			s.AppendLine("slot " + slot.gameObject.name + " " + slot.label.text);
+		s.AppendLine("held " + UIItemSlot.held?.name);
 		return s.ToString();
 	}
 

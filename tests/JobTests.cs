@@ -90,17 +90,16 @@ public class JobTests {
 		Assert.Contains("placed\n", scene.Do("show"));
 
 		scene.Do("click AddMoney");
-		scene.Do("click Spikes");
 		scene.Do("click Temple");
 		scene.Do("click Cannon");
 		scene.Do("click DemolitionLab");
-		Assert.Equal(200000 - 200 - 5000 - 8000 - 15000, EnemySpawner.MONEY);
+		scene.Do("click Spikes");
+		Assert.Equal(200000 - 5000 - 8000 - 15000 - 200, EnemySpawner.MONEY);
 		Assert.Contains("placed spikes temple cannon", scene.Do("show"));
 		Assert.True(EnemySpawner.DEMOLITIONACTIVE);
 
-		scene.Do("wait 4");
+		Assert.True(Play.Until(scene, () => Play.Enemies().Length > 0, 5));
 		var enemies = Play.Enemies();
-		Assert.NotEmpty(enemies);
 		int money = EnemySpawner.MONEY;
 		scene.Do("click Destroy");
 		Assert.All(enemies, enemy => Assert.True(enemy == null));
@@ -117,7 +116,11 @@ public class JobTests {
 		Assert.True(Play.Until(scene, () => Play.Walker(w => w.animation.IsPlaying("attack")) != null, 10));
 		Assert.InRange(Play.Walker(w => w.animation.IsPlaying("attack")).transform.position.x, -1.5f, -0.7f);
 		Assert.True(Obstacles.WallBarriesHealth < 100);
-		Assert.True(Play.Until(scene, () => !EnemySpawner.WALLRESENT, 90));
+		Assert.True(Play.Until(scene, () => {
+			scene.Do("click AddMoney");
+			scene.Do("click RepairCastle");
+			return !EnemySpawner.WALLRESENT;
+		}, 90));
 		Assert.True(Obstacles.WallBarriesHealth <= 0);
 		Assert.Contains("placed\n", scene.Do("show"));
 	}
