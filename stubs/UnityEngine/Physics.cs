@@ -32,7 +32,6 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
@@ -67,7 +66,7 @@ namespace UnityEngine {
 					exit = Math.Min(exit, Math.Max(a, b));
 				}
 				if (!within && enter <= exit && enter <= maxDistance && (hitInfo.collider == null || enter < hitInfo.distance))
-					hitInfo = new RaycastHit { collider = c, point = origin + dir * enter, distance = enter };
+					hitInfo = new RaycastHit { collider = c, distance = enter };
 			}
 			return hitInfo.collider != null;
 		}
