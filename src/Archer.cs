@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Cannon turret: locks onto one enemy and fires at it every 3 seconds while it is within 20 units.
+/// Cannon turret: locks onto one enemy and fires at it every 3 seconds while it is within 20 units;
+/// otherwise it turns to an enemy that is.
 /// </summary>
 public class Archer : MonoBehaviour {
 	public static GameObject [] enemies;
@@ -58,9 +59,11 @@ public class Archer : MonoBehaviour {
 	void Checkforenemy(){
 		if (CannonActive) {
 			enemies = GameObject.FindGameObjectsWithTag ("ragdoll");
-			if (!setTarget && enemies.Length > 0) {
-				target = GameObject.FindGameObjectWithTag ("ragdoll");
-				setTarget = true;
+			foreach (GameObject enemy in enemies) {
+				if (Vector3.Distance (enemy.transform.position, transform.position) < 20) {
+					target = enemy;
+					setTarget = true;
+				}
 			}
 		}
 	}

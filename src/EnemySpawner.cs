@@ -137,8 +137,8 @@ public class EnemySpawner : MonoBehaviour {
 				Shop();
 				Analytics.changeScreen("Shop");
 
-				// AllEnemies is filled in Level(); entries already destroyed are passed to Destroy
-				// again here.
+				// Refilled here, so enemies spawned during the level go as well.
+				AllEnemies = (GameObject.FindGameObjectsWithTag("ragdoll"));
 				foreach(GameObject enemy in AllEnemies){
 					Destroy(enemy);
 				}

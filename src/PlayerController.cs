@@ -24,6 +24,7 @@ public class PlayerController : MonoBehaviour {
 	float shootTime;
 	public GameObject attackSound;
 	public GameObject dieSound;
+	bool dead;
 
 	// Use this for initialization
 	void Start () {		
@@ -101,7 +102,7 @@ public class PlayerController : MonoBehaviour {
 			if (this.gameObject.transform.position.y > 8 && deathCounter == 1){
 				deathCounter = 0;
 				RaycastHit newHit;
-				if (Physics.Raycast(transform.position,Vector3.right, out newHit, 0.7f) && hit.collider.gameObject == null){
+				if (Physics.Raycast(transform.position,Vector3.right, out newHit, 0.7f) && newHit.collider.gameObject == null){
 					destroy(); 
 				}
 			}
@@ -166,11 +167,13 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Every kill path ends here, so each call plays the sound, spawns blood, lowers the remaining
-	/// count by one and pays pointsWorth.
+	/// Every kill path ends here; the first call for an enemy plays the sound, spawns blood, lowers
+	/// the remaining count by one and pays pointsWorth, and later calls do nothing.
 	/// </summary>
 	public void destroy()
 	{
+		if (dead) return;
+		dead = true;
 		// The death sound is placed at the camera, not at the enemy.
 		Vector3 temp = Camera.main.transform.position ;
 		GameObject playSound = Instantiate (dieSound, temp, transform.rotation) as GameObject;

@@ -7,6 +7,7 @@ public class TouchController : MonoBehaviour {
 	
 	private GameObject ragdoll;
 	private bool pickUp;
+	private int fingerId; //the finger that holds the ragdoll
 	
 	//variables to get start and end point of touch and release to give force
 	private float startTime;
@@ -128,6 +129,7 @@ public class TouchController : MonoBehaviour {
 								startPosition = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, distanceCal));
 								startTime = Time.time;
 								pickUp = true;
+								fingerId = touch.fingerId;
 								
 								controller = ragdoll.gameObject.GetComponent<PlayerController>();
 								controller.picked = true;	
@@ -137,7 +139,7 @@ public class TouchController : MonoBehaviour {
 						break;
 					case TouchPhase.Moved:
 						
-						if( pickUp && ragdoll != null ) {
+						if( pickUp && ragdoll != null && touch.fingerId == fingerId ) {
 							Vector3 test = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, distanceCal));
 							fixedPosition.x = test.x;
 							fixedPosition.y = test.y;
@@ -149,7 +151,7 @@ public class TouchController : MonoBehaviour {
 						
 						// Rewriting the position while the finger rests holds the ragdoll in place
 						// against its rigidbody's motion.
-						if( pickUp && ragdoll != null ) {
+						if( pickUp && ragdoll != null && touch.fingerId == fingerId ) {
 							Vector3 test2 = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, distanceCal));
 							fixedPosition.x = test2.x;
 							fixedPosition.y = test2.y;
@@ -158,7 +160,7 @@ public class TouchController : MonoBehaviour {
 						break;
 						
 					case TouchPhase.Ended:
-						if( pickUp ) {
+						if( pickUp && touch.fingerId == fingerId ) {
 							endPosition = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, distanceCal));
 							endTime = Time.time;
 							direction = (startPosition - endPosition);

@@ -60,6 +60,7 @@ public class JobTests {
 		Assert.Equal(0, EnemySpawner.NUMBEROFENEMIESLEFT);
 		scene.Do("wait 0.1");
 		Assert.Contains("panels HUD out shop in", scene.Do("show"));
+		Assert.Empty(Play.Enemies());
 		Assert.True(Play.Button("Spikes").isEnabled);
 		Assert.False(Play.Button("Walls").isEnabled);
 

@@ -43,6 +43,7 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch {
+		public int fingerId;
 		public TouchPhase phase;
 		public Vector2 position;
 	}
