@@ -15,7 +15,7 @@ public class DisableButton : MonoBehaviour {
 	void Update () {
 
 		//other buttons
-		if (EnemySpawner.MOATPRESENT || EnemySpawner.WALLRESENT || EnemySpawner.SPIKEPRESENT){
+		if (EnemySpawner.MOATPRESENT || EnemySpawner.WALLPRESENT || EnemySpawner.SPIKEPRESENT){
 			button.enabled = false;
 		}
 		else{

@@ -43,7 +43,7 @@ public class EnemySpawner : MonoBehaviour {
 	//booleans
 	public static bool PAUSE;
 	public static bool MOATPRESENT;
-	public static bool WALLRESENT;
+	public static bool WALLPRESENT;
 	public static bool SPIKEPRESENT;
 	public static bool CANNONACTIVE;
 	public static bool TEMPLEACTIVE;
@@ -81,7 +81,7 @@ public class EnemySpawner : MonoBehaviour {
 		LEVEL = 1;
 		PAUSE = false;
 		MOATPRESENT = false;
-		WALLRESENT = false;
+		WALLPRESENT = false;
 		SPIKEPRESENT = false;
 		DEMOLITIONACTIVE = false;
 		ENEMYKILLED = 0;
@@ -97,7 +97,7 @@ public class EnemySpawner : MonoBehaviour {
 		if (notSet) {
 			SPIKEPRESENT = false;
 			MOATPRESENT = false;
-			WALLRESENT = false;
+			WALLPRESENT = false;
 			notSet = false;
 		}
 		if (SPAWNENEMIES == true) {
@@ -108,15 +108,15 @@ public class EnemySpawner : MonoBehaviour {
 				if (numberCalc == 0) {
 					timeSpawned = Time.time;
 					int spawner = UnityEngine.Random.Range (0, Spawner.Length);
-					GameObject enemySpawner = Instantiate (Enemies [UnityEngine.Random.Range (0, Enemies.Length)], Spawner [spawner].transform.position, Quaternion.Euler (new Vector3 (0, 90, 0))) as GameObject;
+					GameObject enemy = Instantiate (Enemies [UnityEngine.Random.Range (0, Enemies.Length)], Spawner [spawner].transform.position, Quaternion.Euler (new Vector3 (0, 90, 0))) as GameObject;
 	
 					// Spawn points 3 and 2 get fixed scales; other points keep the prefab scale.
 					if (spawner == 3) {
 						Vector3 scalingAmount = new Vector3 (1.2f, 1.2f, 1.2f);
-						enemySpawner.gameObject.transform.localScale = scalingAmount;
+						enemy.transform.localScale = scalingAmount;
 					} else if (spawner == 2) {
 						Vector3 scalingAmount = new Vector3 (1.0f, 1.0f, 1.0f);
-						enemySpawner.gameObject.transform.localScale = scalingAmount;
+						enemy.transform.localScale = scalingAmount;
 					}
 				}
 			}
@@ -162,7 +162,7 @@ public class EnemySpawner : MonoBehaviour {
 				notSet = false;
 				SPIKEPRESENT = false;
 				MOATPRESENT = false;
-				WALLRESENT = false;
+				WALLPRESENT = false;
 			}
 		} 
 		if (TEMPLEACTIVE) {
@@ -234,7 +234,7 @@ public class EnemySpawner : MonoBehaviour {
 	public void Shop(){
 
 		//the obstacles cost so much
-		if (!MOATPRESENT && !SPIKEPRESENT && !WALLRESENT){
+		if (!MOATPRESENT && !SPIKEPRESENT && !WALLPRESENT){
 			// Strictly more than the price is required, matching the checks in the purchase
 			// methods.
 			if (MONEY > 200) {
@@ -330,12 +330,12 @@ public class EnemySpawner : MonoBehaviour {
 	
 	public void Walls() {	
 		
-		if (WALLRESENT == false && MOATPRESENT ==  false && SPIKEPRESENT == false) {
+		if (WALLPRESENT == false && MOATPRESENT ==  false && SPIKEPRESENT == false) {
 
 			if (MONEY > 750) {
 				MONEY -= 750;
 				wall = Instantiate (wallBarrier, wallPosition, Quaternion.Euler (0, 0, 0)) as GameObject;
-				WALLRESENT = true;
+				WALLPRESENT = true;
 				Shop();
 			}
 
@@ -345,7 +345,7 @@ public class EnemySpawner : MonoBehaviour {
 	public void Moat() {
 		
 		
-		if (MOATPRESENT == false && SPIKEPRESENT == false & WALLRESENT == false) {
+		if (MOATPRESENT == false && SPIKEPRESENT == false & WALLPRESENT == false) {
 			if (MONEY > 750) {
 				MONEY -= 750;
 				moat = Instantiate (moatObject, moatPosition, Quaternion.Euler (0, 0, 0)) as GameObject;
@@ -360,7 +360,7 @@ public class EnemySpawner : MonoBehaviour {
 	public void Spikes() {
 
 		
-		if (SPIKEPRESENT == false && MOATPRESENT == false && WALLRESENT == false) {
+		if (SPIKEPRESENT == false && MOATPRESENT == false && WALLPRESENT == false) {
 			if (MONEY > 200) {
 				MONEY -= 200;
 				spikes = Instantiate (Spike, spikePosition, Quaternion.Euler (0, 0, 0)) as GameObject;
@@ -392,8 +392,8 @@ public class EnemySpawner : MonoBehaviour {
 				NUMBEROFENEMIESLEFT --;
 			}
 			ENEMYKILLED ++;
-			PlayerController enemyAnim = enemy.gameObject.GetComponent<PlayerController>() as PlayerController;
-			enemyAnim.destroy ();
+			PlayerController enemyController = enemy.GetComponent<PlayerController>() as PlayerController;
+			enemyController.destroy ();
 		}
 		DEMOLITIONACTIVE = false;
 	}
@@ -464,7 +464,7 @@ public class EnemySpawner : MonoBehaviour {
 		         LEVEL = 1;
 		         PAUSE = false;
 		         MOATPRESENT = false;
-		         WALLRESENT = false;
+		         WALLPRESENT = false;
 		         SPIKEPRESENT = false;
 				 DEMOLITIONACTIVE = false;
 				 ENEMYKILLED = 0;

@@ -6,31 +6,31 @@ using UnityEngine;
 /// </summary>
 public class Obstacles : MonoBehaviour {
 	int startLevel;
-	public static float WallBarriesHealth;
+	public static float WallBarrierHealth;
 	public static float SpikesTime;
 	// Use this for initialization
 	void Start () {
-		WallBarriesHealth = 100;
+		WallBarrierHealth = 100;
 		startLevel = EnemySpawner.LEVEL;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		//disable barriers when level ends
-		if (WallBarriesHealth <= 0){
-			EnemySpawner.WALLRESENT = false;
+		if (WallBarrierHealth <= 0){
+			EnemySpawner.WALLPRESENT = false;
 			Destroy(this.gameObject);
 		}
 		// With startLevel 3 the object survives levels 3 and 4 and is removed at level 5.
 		if (startLevel + 1 < EnemySpawner.LEVEL){
-			EnemySpawner.WALLRESENT = false;
+			EnemySpawner.WALLPRESENT = false;
 			EnemySpawner.MOATPRESENT = false;
 			Destroy(this.gameObject);	
 		}
 	}
-	void OnTriggerEnter(Collider enemies){
-		if(enemies.collider.gameObject.tag == "ragdoll"){
-			PlayerController creature = enemies.gameObject.GetComponent<PlayerController>() as PlayerController;
+	void OnTriggerEnter(Collider other){
+		if(other.collider.gameObject.tag == "ragdoll"){
+			PlayerController creature = other.gameObject.GetComponent<PlayerController>() as PlayerController;
 			// Each trigger entry divides speed by 3, so an enemy re-entering slows again.
 			creature.movspeed = creature.movspeed/3;
 		}	

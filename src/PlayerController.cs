@@ -87,7 +87,7 @@ public class PlayerController : MonoBehaviour {
 				else if (hit.collider.tag == "wallBarrier" && EnemySpawner.PAUSE == false){
 					// The wall takes double damage per frame; Obstacles removes it once its health
 					// reaches 0.
-					Obstacles.WallBarriesHealth -= damage * 2;
+					Obstacles.WallBarrierHealth -= damage * 2;
 					if(!animation.IsPlaying(attackAnimation)){
 						animation.Play(attackAnimation);
 					}
@@ -160,8 +160,8 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	//kill if hits castle after falling
-	void OnCollisionEnter(Collision castle) {
-		if (castle.collider.gameObject.tag == "aboveCastle"){
+	void OnCollisionEnter(Collision collision) {
+		if (collision.collider.gameObject.tag == "aboveCastle"){
 			destroy();
 		}
 	}

@@ -33,9 +33,9 @@ public class Spikes : MonoBehaviour {
 
 	}
 
-	void OnTriggerEnter( Collider enemies ) {
-		if(enemies.collider.gameObject.tag == "ragdoll") {
-			PlayerController p =  enemies.collider.gameObject.GetComponent<PlayerController>();
+	void OnTriggerEnter( Collider other ) {
+		if(other.collider.gameObject.tag == "ragdoll") {
+			PlayerController p =  other.collider.gameObject.GetComponent<PlayerController>();
 			p.destroy();
 			if( p.deathCounter != 0) {
 				spikeCounter -- ;

@@ -90,9 +90,9 @@ public class TouchController : MonoBehaviour {
 			
 			// Runs after the release check, so the ragdoll is not moved in the frame it is let go.
 			if( pickUp && ragdoll != null ) { //only move when you grab it
-				Vector3 test = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, distanceCal));
-				fixedPosition.x = test.x;
-				fixedPosition.y = test.y;
+				Vector3 dragPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, distanceCal));
+				fixedPosition.x = dragPoint.x;
+				fixedPosition.y = dragPoint.y;
 				ragdoll.transform.position = fixedPosition;
 				
 			}
@@ -140,9 +140,9 @@ public class TouchController : MonoBehaviour {
 					case TouchPhase.Moved:
 						
 						if( pickUp && ragdoll != null && touch.fingerId == fingerId ) {
-							Vector3 test = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, distanceCal));
-							fixedPosition.x = test.x;
-							fixedPosition.y = test.y;
+							Vector3 dragPoint = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, distanceCal));
+							fixedPosition.x = dragPoint.x;
+							fixedPosition.y = dragPoint.y;
 							ragdoll.transform.position = fixedPosition;
 						}
 						
@@ -152,9 +152,9 @@ public class TouchController : MonoBehaviour {
 						// Rewriting the position while the finger rests holds the ragdoll in place
 						// against its rigidbody's motion.
 						if( pickUp && ragdoll != null && touch.fingerId == fingerId ) {
-							Vector3 test2 = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, distanceCal));
-							fixedPosition.x = test2.x;
-							fixedPosition.y = test2.y;
+							Vector3 restPoint = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, distanceCal));
+							fixedPosition.x = restPoint.x;
+							fixedPosition.y = restPoint.y;
 							ragdoll.transform.position = fixedPosition;
 						}
 						break;

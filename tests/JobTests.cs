@@ -116,13 +116,13 @@ public class JobTests {
 		Assert.Contains("placed wall", scene.Do("show"));
 		Assert.True(Play.Until(scene, () => Play.Walker(w => w.animation.IsPlaying("attack")) != null, 10));
 		Assert.InRange(Play.Walker(w => w.animation.IsPlaying("attack")).transform.position.x, -1.5f, -0.7f);
-		Assert.True(Obstacles.WallBarriesHealth < 100);
+		Assert.True(Obstacles.WallBarrierHealth < 100);
 		Assert.True(Play.Until(scene, () => {
 			scene.Do("click AddMoney");
 			scene.Do("click RepairCastle");
-			return !EnemySpawner.WALLRESENT;
+			return !EnemySpawner.WALLPRESENT;
 		}, 90));
-		Assert.True(Obstacles.WallBarriesHealth <= 0);
+		Assert.True(Obstacles.WallBarrierHealth <= 0);
 		Assert.Contains("placed\n", scene.Do("show"));
 	}
 
