@@ -38,9 +38,6 @@ public class Archer : MonoBehaviour {
 			// 3 seconds before the next try.
 			if (Time.time - fireTime > 3.0f) {
 				fireTime = Time.time;
-				Vector3 direction = gameObject.transform.position - target.transform.position;
-				direction = Vector3.Normalize (direction);
-
 				if (range < 20 && EnemySpawner.PAUSE == false) {
 					GameObject cannonShoot = Instantiate (Arrow, transform.position, transform.rotation) as GameObject;
 					cannon = cannonShoot.gameObject.GetComponent<CannonBall> ();

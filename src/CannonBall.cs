@@ -35,7 +35,7 @@ public class CannonBall : MonoBehaviour {
 	//for the collider
 	void OnTriggerEnter(Collider other){
 		if(other.collider.gameObject.tag == "ragdoll"){
-			PlayerController creature = other.collider.gameObject.GetComponent<PlayerController>() as PlayerController;
+			PlayerController creature = other.collider.gameObject.GetComponent<PlayerController>();
 			// 50 per hit against a starting health of 100 means two hits kill.
 			creature.EnemyHealth -= 50;
 			Destroy (this.gameObject);

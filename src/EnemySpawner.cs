@@ -112,11 +112,9 @@ public class EnemySpawner : MonoBehaviour {
 	
 					// Spawn points 3 and 2 get fixed scales; other points keep the prefab scale.
 					if (spawner == 3) {
-						Vector3 scalingAmount = new Vector3 (1.2f, 1.2f, 1.2f);
-						enemy.transform.localScale = scalingAmount;
+						enemy.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
 					} else if (spawner == 2) {
-						Vector3 scalingAmount = new Vector3 (1.0f, 1.0f, 1.0f);
-						enemy.transform.localScale = scalingAmount;
+						enemy.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 					}
 				}
 			}
@@ -138,7 +136,7 @@ public class EnemySpawner : MonoBehaviour {
 				Analytics.changeScreen("Shop");
 
 				// Refilled here, so enemies spawned during the level go as well.
-				AllEnemies = (GameObject.FindGameObjectsWithTag("ragdoll"));
+				AllEnemies = GameObject.FindGameObjectsWithTag("ragdoll");
 				foreach(GameObject enemy in AllEnemies){
 					Destroy(enemy);
 				}
@@ -185,7 +183,7 @@ public class EnemySpawner : MonoBehaviour {
 			Archer.CannonActive = false;
 		}
 		
-		AllEnemies = (GameObject.FindGameObjectsWithTag("ragdoll"));
+		AllEnemies = GameObject.FindGameObjectsWithTag("ragdoll");
 		PlayerPrefs.SetInt ("LEVELSTART", LEVEL);
 		PlayerPrefs.SetInt ("MONEYSTART", MONEY);
 		foreach(GameObject enemy in AllEnemies){
@@ -385,14 +383,14 @@ public class EnemySpawner : MonoBehaviour {
 	/// also lowers the count, so it drops by two per enemy.
 	/// </summary>
 	public void Destroy() {
-		AllEnemies = (GameObject.FindGameObjectsWithTag("ragdoll"));
+		AllEnemies = GameObject.FindGameObjectsWithTag("ragdoll");
 		foreach (GameObject enemy in AllEnemies) {
 			MONEY += 60;
 			if (NUMBEROFENEMIESLEFT > 0){
 				NUMBEROFENEMIESLEFT --;
 			}
 			ENEMYKILLED ++;
-			PlayerController enemyController = enemy.GetComponent<PlayerController>() as PlayerController;
+			PlayerController enemyController = enemy.GetComponent<PlayerController>();
 			enemyController.destroy ();
 		}
 		DEMOLITIONACTIVE = false;
@@ -439,7 +437,7 @@ public class EnemySpawner : MonoBehaviour {
 		else{
 		Tut.SetActive(false);
 		
-		AllEnemies = (GameObject.FindGameObjectsWithTag("ragdoll"));
+		AllEnemies = GameObject.FindGameObjectsWithTag("ragdoll");
 		foreach (GameObject enemy in AllEnemies) {
 			Destroy(enemy);
 		}

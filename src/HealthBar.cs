@@ -21,10 +21,10 @@ public class HealthBar : MonoBehaviour {
 			slider.value = EnemySpawner.CASTLEHEALTH / 100;
 		}
 		if (gameObject.tag == "moneyCounter") {
-			label.text = string.Empty + EnemySpawner.MONEY;
+			label.text = EnemySpawner.MONEY.ToString();
 		}
 		if (gameObject.tag == "enemyKilled") {
-			label.text = string.Empty + EnemySpawner.ENEMYKILLED;
+			label.text = EnemySpawner.ENEMYKILLED.ToString();
 		}
 	}
 }

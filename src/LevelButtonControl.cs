@@ -30,7 +30,7 @@ public class LevelButtonControl : MonoBehaviour {
 	/// Only LEVEL1 is handled; other names do nothing.
 	/// </summary>
 	void OnClick(){
-		switch(gameObject.name.ToString()){
+		switch(gameObject.name){
 		case "LEVEL1":
 			controller.Level(1); 
 			break;

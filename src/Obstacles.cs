@@ -30,7 +30,7 @@ public class Obstacles : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider other){
 		if(other.collider.gameObject.tag == "ragdoll"){
-			PlayerController creature = other.gameObject.GetComponent<PlayerController>() as PlayerController;
+			PlayerController creature = other.gameObject.GetComponent<PlayerController>();
 			// Each trigger entry divides speed by 3, so an enemy re-entering slows again.
 			creature.movspeed = creature.movspeed/3;
 		}	

@@ -59,7 +59,7 @@ public class PlayerController : MonoBehaviour {
 					}
 					// deathCounter of 0 destroys the enemy on the next ground hit, so setting it
 					// to 0 after a lift marks the enemy to die when it lands.
-					this.gameObject.rigidbody.velocity = (Vector3.right) * movspeed;
+					this.gameObject.rigidbody.velocity = Vector3.right * movspeed;
 					if (deathCounter == 0 || transform.position.x > 3.5)
 					{
 						this.gameObject.rigidbody.velocity = Vector3.zero;
@@ -139,7 +139,7 @@ public class PlayerController : MonoBehaviour {
 					transform.position = flyPosition;
 					if (Time.time - shootTime > 1){
 						shootTime = Time.time;
-						GameObject shootingObject = Instantiate(shootingPrefab, transform.position, transform.rotation) as GameObject;
+						Instantiate(shootingPrefab, transform.position, transform.rotation);
 						}
 					if (!animation.IsPlaying(attackAnimation)){
 						animation.Play(attackAnimation);
@@ -152,7 +152,7 @@ public class PlayerController : MonoBehaviour {
 					flyPosition = this.gameObject.transform.position;
 					flyPosition.y = 1;
 					this.gameObject.transform.position = flyPosition;
-					this.gameObject.rigidbody.velocity = (Vector3.right) * movspeed;
+					this.gameObject.rigidbody.velocity = Vector3.right * movspeed;
 					Debug.Log ("stillsetting");
 				}
 			}		
@@ -175,11 +175,10 @@ public class PlayerController : MonoBehaviour {
 		if (dead) return;
 		dead = true;
 		// The death sound is placed at the camera, not at the enemy.
-		Vector3 temp = Camera.main.transform.position ;
-		GameObject playSound = Instantiate (dieSound, temp, transform.rotation) as GameObject;
+		Instantiate (dieSound, Camera.main.transform.position, transform.rotation);
 
 		//instantiate blood
-		GameObject blood = Instantiate (bloodEffect, new Vector3 (transform.position.x,transform.position.y + 0.5f,transform.position.z), transform.rotation) as GameObject;
+		Instantiate (bloodEffect, new Vector3 (transform.position.x,transform.position.y + 0.5f,transform.position.z), transform.rotation);
 		
 		EnemySpawner.NUMBEROFENEMIESLEFT--;
 		EnemySpawner.MONEY += pointsWorth;
