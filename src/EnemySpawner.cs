@@ -114,7 +114,7 @@ public class EnemySpawner : MonoBehaviour {
 					if (spawner == 3) {
 						enemy.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
 					} else if (spawner == 2) {
-						enemy.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
+						enemy.transform.localScale = Vector3.one;
 					}
 				}
 			}
@@ -332,7 +332,7 @@ public class EnemySpawner : MonoBehaviour {
 
 			if (MONEY > 750) {
 				MONEY -= 750;
-				wall = Instantiate (wallBarrier, wallPosition, Quaternion.Euler (0, 0, 0)) as GameObject;
+				wall = Instantiate (wallBarrier, wallPosition, Quaternion.identity) as GameObject;
 				WALLPRESENT = true;
 				Shop();
 			}
@@ -346,7 +346,7 @@ public class EnemySpawner : MonoBehaviour {
 		if (MOATPRESENT == false && SPIKEPRESENT == false & WALLPRESENT == false) {
 			if (MONEY > 750) {
 				MONEY -= 750;
-				moat = Instantiate (moatObject, moatPosition, Quaternion.Euler (0, 0, 0)) as GameObject;
+				moat = Instantiate (moatObject, moatPosition, Quaternion.identity) as GameObject;
 				MOATPRESENT = true;
 				Shop();
 			}
@@ -361,7 +361,7 @@ public class EnemySpawner : MonoBehaviour {
 		if (SPIKEPRESENT == false && MOATPRESENT == false && WALLPRESENT == false) {
 			if (MONEY > 200) {
 				MONEY -= 200;
-				spikes = Instantiate (Spike, spikePosition, Quaternion.Euler (0, 0, 0)) as GameObject;
+				spikes = Instantiate (Spike, spikePosition, Quaternion.identity) as GameObject;
 				SPIKEPRESENT = true;
 				Shop();
 			}
